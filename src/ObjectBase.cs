@@ -1,0 +1,6 @@
+public class ObjectBase
+{
+    public virtual void ReadData(IxdeviaDataProcessor ixdeviaDataProcessor)
+    {
+    }
+}
