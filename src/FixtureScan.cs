@@ -4,8 +4,8 @@ using VLB;
 
 public class FixtureScan : ObjectComplex
 {
-    private Transform head;
-    private Transform pan;
+    protected Transform head;
+    protected Transform pan;
 
     private float lastPanRotate = 0;
     private float lastTiltRotate = 0;

@@ -6,7 +6,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using TMPro;
 using UnityEngine.UI;
-using SimpleFileBrowser;
 
 public class GameManager : MonoBehaviour
 {

@@ -1,0 +1,13 @@
+using UnityEngine;
+using VLB;
+
+/// <summary>
+/// Same as FixtureLEDRoundExt; only its prefab differs.
+/// </summary>
+public class FixtureLEDRectExt : FixtureLEDRoundExt
+{
+    public FixtureLEDRectExt(GameObject prefab, VisualizerGlobals vg, byte distance, byte intensity)
+        : base(prefab, vg, distance, intensity)
+    {
+    }
+}

@@ -1,0 +1,8 @@
+public enum ObjectsPrimitive
+{
+    Cube,
+    Cylinder,
+    Cone,
+    Sphere,
+    Pyramid
+}

@@ -1,0 +1,12 @@
+namespace RockVR.Common
+{
+    public enum PlatformType
+    {
+        EDITOR,
+        ANDROID,
+        IOS,
+        WINDOWS,
+        OSX,
+        UNKNOWN
+    }
+}
