@@ -42,9 +42,9 @@ public class CameraABController : MonoBehaviour
         m_cameraUI.OnStartStopChange += OnStartStopChange;
         m_camera.OnFinish += OnFinishMovement;
 
-        // Pushes an initial duration to the mover in case the slider has not fired yet; the value
-        // is seconds per leg, not a rate.
-        OnSpeedChange(5);
+        // Pushes the slider's duration (set from the save, or 5, before any listener attached) to
+        // the mover; the value is seconds per leg, not a rate.
+        OnSpeedChange(m_cameraUI.Speed);
     }
 
     private void OnStartStopChange(bool start)

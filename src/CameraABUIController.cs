@@ -24,6 +24,14 @@ public class CameraABUIController : MonoBehaviour
 
     public Action<float> OnSpeedChange;
 
+    public float Speed
+    {
+        get
+        {
+            return m_sliderSpeeed.value;
+        }
+    }
+
     /// <summary>
     /// Runs in Awake so the slider value and its label are set before listeners attach in the
     /// controller's Start.

@@ -96,17 +96,19 @@ namespace UnityEngine
         {
             get
             {
-                double m12 = 2 * (y * z - w * x);
-                double ex = Math.Asin(Math.Clamp(-m12, -1, 1));
+                double qx = x, qy = y, qz = z, qw = w;
+                double m12 = 2 * (qy * qz - qw * qx);
+                double cos = Math.Sqrt(Math.Pow(2 * (qx * qy + qw * qz), 2) + Math.Pow(1 - 2 * (qx * qx + qz * qz), 2));
+                double ex = Math.Atan2(-m12, cos);
                 double ey, ez;
-                if (Math.Abs(m12) < 0.99999)
+                if (cos > 1e-4)
                 {
-                    ey = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
-                    ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+                    ey = Math.Atan2(2 * (qx * qz + qw * qy), 1 - 2 * (qx * qx + qy * qy));
+                    ez = Math.Atan2(2 * (qx * qy + qw * qz), 1 - 2 * (qx * qx + qz * qz));
                 }
                 else
                 {
-                    ey = Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z));
+                    ey = Math.Atan2(-2 * (qx * qz - qw * qy), 1 - 2 * (qy * qy + qz * qz));
                     ez = 0;
                 }
                 return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
@@ -115,7 +117,7 @@ namespace UnityEngine
 
         private static float Degrees(double radians)
         {
-            float d = (float)Math.Round(radians * 180.0 / Math.PI, 4);
+            float d = (float)Math.Round(radians * 180.0 / Math.PI, 3);
             d %= 360f;
             return d < 0 ? d + 360f : d == 0 ? 0 : d;
         }
