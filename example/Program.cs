@@ -40,19 +40,6 @@ public static class Program
         double waitUntil = 0;
         while (!Player.HasQuit)
         {
-            string command;
-            if (clock.Elapsed.TotalSeconds < waitUntil)
-            {
-            }
-            else if (lines.TryTake(out command))
-            {
-                waitUntil = Execute(scene, command, clock.Elapsed.TotalSeconds);
-            }
-            else if (lines.IsCompleted)
-            {
-                Application.Quit();
-                break;
-            }
             double now = clock.Elapsed.TotalSeconds;
             Player.Frame((float)(now - lastFrame));
             lastFrame = now;
@@ -60,6 +47,20 @@ public static class Program
             Player.MouseButton = -1;
             Player.PointerOverUI = false;
             Thread.Sleep(TimeSpan.FromSeconds(FrameSeconds));
+
+            string command;
+            if (clock.Elapsed.TotalSeconds < waitUntil)
+            {
+                continue;
+            }
+            if (lines.TryTake(out command))
+            {
+                waitUntil = Execute(scene, command, clock.Elapsed.TotalSeconds);
+            }
+            else if (lines.IsCompleted)
+            {
+                Application.Quit();
+            }
         }
         // UDPReceive's listener thread stays blocked in Receive, so the process is ended here.
         Environment.Exit(0);

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using VLB;
 using Xunit;
@@ -12,24 +10,9 @@ public class StageTests : StageTest
     private static readonly Color Red = new Color(1, 0, 0);
 
     [Fact]
-    public void ConsoleDatagramsBuildACubeInAGroupAndDeleteAllClearsTheStage()
+    public void PacketsBuildACubeInAGroupAndDeleteAllClearsTheStage()
     {
-        // The one test that starts UDPReceive's listener; datagrams sent before it is bound are lost,
-        // so the console's burst is repeated, each time after a delete-all.
-        Scene = StageScene.Load(DataFolder, listen: true);
-        byte[][] burst = { new byte[] { 42 }, Create(1, 68), Create(2, 85, x: 100, z: -50, r: 255, g: 0, b: 0), Create(3, 69, x: -500, y: 200, rotationY: 900) };
-        using (UdpClient console = new UdpClient())
-        {
-            for (int i = 0; i < 50 && Find("New Game Object") == null; i++)
-            {
-                foreach (byte[] packet in burst)
-                {
-                    console.Send(packet, packet.Length, "127.0.0.1", 38998);
-                }
-                Thread.Sleep(50);
-                Frames(2);
-            }
-        }
+        Receive(Create(1, 68), Create(2, 85, x: 100, z: -50, r: 255, g: 0, b: 0), Create(3, 69, x: -500, y: 200, rotationY: 900));
 
         Near(new Vector3(5, 2, 0), Find("New Game Object").transform.position);
         Transform cube = Find("New Game Object/Cube(Clone)").transform;

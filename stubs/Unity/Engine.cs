@@ -44,10 +44,10 @@ namespace UnityEngine
         public static string persistentDataPath { get; internal set; }
         public static bool runInBackground { get; set; }
 
-        /// <summary>OnApplicationQuit, then OnDisable, on every active behaviour; then the player ends.</summary>
+        /// <summary>OnApplicationQuit, then OnDisable, on every active and enabled behaviour; then the player ends.</summary>
         public static void Quit()
         {
-            World.LiveBehaviours().ForEach(b => World.Send(b, "OnApplicationQuit"));
+            World.LiveBehaviours().Where(b => b.enabled).ToList().ForEach(b => World.Send(b, "OnApplicationQuit"));
             foreach (MonoBehaviour b in World.LiveBehaviours().Where(b => b.m_onEnabled))
             {
                 b.m_onEnabled = false;
