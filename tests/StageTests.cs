@@ -39,15 +39,15 @@ public class StageTests : StageTest
         Receive(Create(1, 77), Create(2, 73), Create(3, 67), Create(4, 75));
         Receive(Complex(1, 200, 255, 900, 450, 4, 4, 0), Complex(2, 200, 255, 900, 0, 0, 0, 0), Complex(3, 100, 255, 0, 0, 0, 0, 0), Complex(4, 100, 255, 0, 0, 0, 0, 0));
 
-        Near(new Vector3(0, 90, 0), Find("Moving(Clone)/Mirror").transform.localEulerAngles);
-        Near(new Vector3(45, 0, 0), Find("Moving(Clone)/Mirror/DummyMirror").transform.localEulerAngles);
+        Near(new Vector3(0, 90, 0), Find("Moving(Clone)/Mirror").transform.localRotation.eulerAngles);
+        Near(new Vector3(45, 0, 0), Find("Moving(Clone)/Mirror/DummyMirror").transform.localRotation.eulerAngles);
         Light spot = Get<Light>("Moving(Clone)/Mirror/DummyMirror/Prisma4/Spot1");
         Assert.True(spot.enabled);
         Rgb(Red, spot.color);
         Assert.Equal(20, spot.spotAngle);
         Assert.Equal("5", spot.cookie.name);
         Assert.Equal(30, Get<Light>("Moving(Clone)/Mirror/DummyMirror/Wash").spotAngle);
-        Near(new Vector3(270, 0, 0), Find("Scan(Clone)/Mirror").transform.localEulerAngles);
+        Near(new Vector3(270, 0, 0), Find("Scan(Clone)/Mirror").transform.localRotation.eulerAngles);
         Assert.Equal(20, Get<Light>("Scan(Clone)/Mirror/DummyMirror/Prisma1/Spot").spotAngle);
         foreach (string led in new[] { "LEDRoundExt(Clone)/Spot", "LEDRectExt(Clone)/Spot" })
         {
@@ -130,17 +130,17 @@ public class StageTests : StageTest
         Receive(Create(1, 78, aux: new ushort[] { 30, 16 }), Create(2, 72, aux: new ushort[] { 3, 1, 1, 0 }), Create(3, 74, aux: new ushort[] { 1, 1, 0, 0, 2 }));
         Receive(Matrix(1, 0, 0, 255, 1, line.Take(90).ToArray()), Matrix(2, 900, 0, 255, 1, line));
         List<GameObject> pixels = FindAll("Panel(Clone)/Pixels/Pixel");
-        Rgb(Color.black, pixels[449].GetComponent<MeshRenderer>().material.color);
+        Rgb(new Color(0, 0, 0), pixels[449].GetComponent<MeshRenderer>().material.color);
         Rgb(Color.white, pixels[450].GetComponent<MeshRenderer>().material.color);
         Rgb(Color.white, pixels[479].GetComponent<MeshRenderer>().material.color);
-        Near(Vector3.zero, Find("MovingPanel(Clone)/Pan").transform.localEulerAngles);
+        Near(Vector3.zero, Find("MovingPanel(Clone)/Pan").transform.localRotation.eulerAngles);
         Assert.Equal(2, FindAll("MovingPanel(Clone)/Pan/Tilt/Pixels/Pixel")[0].transform.localPosition.x);
 
         Receive(Matrix(1, 0, 0, 51, 0, line), Matrix(2, 900, 450, 255, 0, line), Matrix(3, 0, 0, 255, 0, 255, 255, 255, 255, 255, 255));
         Assert.Equal(0.2f, pixels[0].GetComponent<MeshRenderer>().material.color.r, 3);
         Assert.Equal(0.2f, pixels[479].GetComponent<MeshRenderer>().material.color.r, 3);
-        Near(new Vector3(0, 90, 0), Find("MovingPanel(Clone)/Pan").transform.localEulerAngles);
-        Near(new Vector3(45, 0, 0), Find("MovingPanel(Clone)/Pan/Tilt").transform.localEulerAngles);
+        Near(new Vector3(0, 90, 0), Find("MovingPanel(Clone)/Pan").transform.localRotation.eulerAngles);
+        Near(new Vector3(45, 0, 0), Find("MovingPanel(Clone)/Pan/Tilt").transform.localRotation.eulerAngles);
         Assert.Equal(1, FindAll("PanelZ(Clone)/Pixels/Pixel")[1].transform.localPosition.z);
     }
 }

@@ -43,12 +43,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         private Vector3 lossyScale
         {
             get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); }
