@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using VLB;
 
 /// <summary>
 /// A grid of aux1 columns by aux2 rows of lamps (at least one each), all showing the fading

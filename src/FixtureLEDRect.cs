@@ -1,5 +1,4 @@
 using UnityEngine;
-using VLB;
 
 /// <summary>
 /// Same as FixtureLEDRound; only its prefab differs.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using VLB;
 
 /// <summary>
 /// Same as FixtureLEDRoundExt; only its prefab differs.

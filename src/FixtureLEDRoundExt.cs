@@ -1,5 +1,4 @@
 using UnityEngine;
-using VLB;
 
 /// <summary>
 /// LED fixture driven by complex packets: colour 1 on its Spot light and beam, opening angle on

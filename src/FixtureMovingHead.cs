@@ -1,5 +1,4 @@
 using UnityEngine;
-using VLB;
 
 /// <summary>
 /// A scan on a yoke: its prefab carries the scan's parts, Mirror being the yoke and DummyMirror
