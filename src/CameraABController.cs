@@ -77,12 +77,17 @@ public class CameraABController : MonoBehaviour
             m_orderedCameras.Reverse();
         }
 
-        // Fewer than two typed cameras gives nothing to glide between, so playback does nothing.
+        // Fewer than two typed cameras gives nothing to glide between, so playback does nothing and
+        // the first-selected camera is shown again.
         if (m_orderedCameras.Count >= 2)
         {
             m_cameraPosAux = 1;
             m_camera.ResetPos(m_orderedCameras[0].DefaultValues.Position, m_orderedCameras[0].DefaultValues.Angle);
             MoveCamera(m_cameraPosAux);
+        }
+        else
+        {
+            m_cameras.FirstOrDefault(f => f.DefaultValues.FirstSelected).gameObject.SetActive(true);
         }
     }
 

@@ -57,47 +57,54 @@ public class GameManager : MonoBehaviour
         {
             if (udpReceiveArray.Count > 0)
             {
-                ixdeviaDataProcessor.array = udpReceiveArray;
-                ixdeviaDataProcessor.ResetTo(0);
-                header= ixdeviaDataProcessor.ReadByte();
-                switch (header)
+                // A packet shorter than its header needs is skipped, so the rest are still read.
+                try
                 {
-                    case 42:
-                        DeleteAll();
-                        break;
-                    case 43:
-                        CreateObject();
-                        break;
-                    case 49:
-                        position = ixdeviaDataProcessor.ReadUnsignedSmallInteger();
-                        if (objectSimpleList.Count > position && objectSimpleList[position] != null)
-                        {
-                            objectSimpleList[position].ReadData(ixdeviaDataProcessor);
-                        }
-                        if (objectSimpleFadeOutList.Count > position && objectSimpleFadeOutList[position] != null)
-                        {
-                            objectSimpleFadeOutList[position].ReadData(ixdeviaDataProcessor);
-                        }
-                        break;
-                    case 50:
-                        position = ixdeviaDataProcessor.ReadUnsignedSmallInteger();
-                        if (objectComplexList.Count > position && objectComplexList[position] != null)
-                        {
-                            objectComplexList[position].ReadData(ixdeviaDataProcessor);
-                        }
-                        break;
-                    case 51:
-                        position = ixdeviaDataProcessor.ReadUnsignedSmallInteger();
-                        if (objectMatrixList.Count > position && objectMatrixList[position] != null)
-                        {
-                            objectMatrixList[position].ReadData(ixdeviaDataProcessor);
-                        }
-                        break;
+                    ixdeviaDataProcessor.array = udpReceiveArray;
+                    ixdeviaDataProcessor.ResetTo(0);
+                    header= ixdeviaDataProcessor.ReadByte();
+                    switch (header)
+                    {
+                        case 42:
+                            DeleteAll();
+                            break;
+                        case 43:
+                            CreateObject();
+                            break;
+                        case 49:
+                            position = ixdeviaDataProcessor.ReadUnsignedSmallInteger();
+                            if (objectSimpleList.Count > position && objectSimpleList[position] != null)
+                            {
+                                objectSimpleList[position].ReadData(ixdeviaDataProcessor);
+                            }
+                            if (objectSimpleFadeOutList.Count > position && objectSimpleFadeOutList[position] != null)
+                            {
+                                objectSimpleFadeOutList[position].ReadData(ixdeviaDataProcessor);
+                            }
+                            break;
+                        case 50:
+                            position = ixdeviaDataProcessor.ReadUnsignedSmallInteger();
+                            if (objectComplexList.Count > position && objectComplexList[position] != null)
+                            {
+                                objectComplexList[position].ReadData(ixdeviaDataProcessor);
+                            }
+                            break;
+                        case 51:
+                            position = ixdeviaDataProcessor.ReadUnsignedSmallInteger();
+                            if (objectMatrixList.Count > position && objectMatrixList[position] != null)
+                            {
+                                objectMatrixList[position].ReadData(ixdeviaDataProcessor);
+                            }
+                            break;
+                    }
+                }
+                catch (ArgumentOutOfRangeException)
+                {
                 }
             }
         }
         currentArray.Clear();
-        udpRecieve.flipFlop = !udpRecieve.flipFlop;
+        lock (udpRecieve) udpRecieve.flipFlop = !udpRecieve.flipFlop;
 
         foreach (ObjectSimpleFadeOut item in objectSimpleFadeOutList)
         {
@@ -160,7 +167,6 @@ public class GameManager : MonoBehaviour
         {
             case 68:
                 go = new GameObject();
-                dummyObjects.Push(go);
                 scaleX = 100;
                 scaleY = 100;
                 scaleZ = 100;
@@ -270,6 +276,8 @@ public class GameManager : MonoBehaviour
             go.transform.Rotate(-rotationX / 10f, 0, 0);
             go.transform.Rotate(0, 0, rotationZ / 10f);
             if (dummyObjects.Count > 0) go.transform.parent = dummyObjects.Peek().transform;
+            // A group opens after it joins the enclosing group, so it is not made its own parent.
+            if (type == 68) dummyObjects.Push(go);
             if (colorable) go.GetComponent<MeshRenderer>().material.color = new Color32(colorR, colorG, colorB, 255);
             go.tag = "Ixdevia";
         }

@@ -56,7 +56,8 @@ public class RecorderController : MonoBehaviour
 
     void OnChangeNavigation(CameraBehaviour currentCameraSelected)
     {
-        m_recorderCamera.Target = currentCameraSelected.transform;
+        if (!m_isRunningCameraAB)
+            m_recorderCamera.Target = currentCameraSelected.transform;
     }
 
     void OnChangeRecord(bool start)

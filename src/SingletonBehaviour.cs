@@ -49,8 +49,10 @@ public abstract class SingletonBehaviour<T> : MonoBehaviour where T : MonoBehavi
 
     void OnDestroy()
     {
-        // Clearing the reference lets the next Instance call find or create a fresh one.
+        // Clearing the reference lets the next Instance call find or create a fresh one; a dead
+        // object no longer answers scene loads.
         m_instance = null;
+        SceneManager.sceneLoaded -= SceneManager_sceneLoaded;
     }
 
     private void OnApplicationQuit()

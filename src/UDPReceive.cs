@@ -45,20 +45,24 @@ public class UDPReceive : MonoBehaviour
             {
                 List<byte> newArrayB = new List<byte>();
                 newArrayB.AddRange(data);
-                if (flipFlop)
+                // GameManager flips flipFlop under the same lock, so no datagram lands in the list it reads.
+                lock (this)
                 {
-                    arrayFlip.Add(newArrayB);
-                }
-                else
-                {
-                    arrayFlop.Add(newArrayB);
+                    if (flipFlop)
+                    {
+                        arrayFlip.Add(newArrayB);
+                    }
+                    else
+                    {
+                        arrayFlop.Add(newArrayB);
+                    }
                 }
             }
         }
     }
 
-    //prevent crashes - close clients and threads properly!
-    void OnApplicationQuit()
+    //prevent crashes - close clients and threads properly, on quit or when a scene change destroys it!
+    void OnDestroy()
     {
         // The thread sits blocked in Receive, so it is aborted before the socket is closed.
         if (thread != null)

@@ -109,13 +109,16 @@ public class CameraTests : StageTest
         Scene.Click("StartStop", "OnClick");
         Frames(10);
         Near(Find("GlideCamera").transform.position, Find("RecorderCamera").transform.position);
+        Scene.Click("CameraItem1", "OnCameraClick");
+        Frames(1);
+        Near(Find("GlideCamera").transform.position, Find("RecorderCamera").transform.position);
 
         Scene.Click("Record", "OnClick");
         Frames(1);
         Assert.Null(Find("RecorderCamera"));
         string path = Get<TMPro.TextMeshProUGUI>("RecorderUI/RecorderStatus").text;
         Assert.StartsWith(Path.Combine(DataFolder, "Captures"), path);
-        Assert.Equal(12, File.ReadAllLines(path).Length);
+        Assert.Equal(13, File.ReadAllLines(path).Length);
     }
 
     [Fact]

@@ -23,6 +23,10 @@ public class StageTests : StageTest
         Receive(new byte[] { 42 });
         Assert.Null(Find("New Game Object"));
         Assert.Null(Find("New Game Object/Cube(Clone)"));
+
+        // A group opened inside another joins it at once; a packet cut short is skipped, not read again.
+        Receive(Create(5, 68), Create(6, 68), new byte[] { 43, 0, 0 }, Create(7, 85));
+        Assert.Single(FindAll("New Game Object/New Game Object/Cube(Clone)"));
     }
 
     [Fact]
