@@ -204,63 +204,56 @@ public class GameManager : MonoBehaviour
                 break;
             case 77:
                 go = Instantiate(vg.objFixtures[ObjectsFixture.Movinghead1], new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100), Quaternion.identity) as GameObject;
-                FixtureMovingHead au = new FixtureMovingHead(go, vg, distance, intensity);
-                AddToList(objectComplexList, id, au);
+                AddToList(objectComplexList, id, new FixtureMovingHead(go, vg, distance, intensity));
                 break;
             case 73:
                 go = Instantiate(vg.objFixtures[ObjectsFixture.Scan1], new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100), Quaternion.identity) as GameObject;
-                FixtureScan av = new FixtureScan(go, vg, distance, intensity);
-                AddToList(objectComplexList, id, av);
+                AddToList(objectComplexList, id, new FixtureScan(go, vg, distance, intensity));
                 rotationY += 1800;
                 break;
             case 78:
-                go = Instantiate(vg.objFixtures[ObjectsFixture.Panel1], new Vector3((float)0, (float)0, (float)0), Quaternion.identity) as GameObject;
-                FixturePanel aw = new FixturePanel(go, vg, aux1, aux2, aux3 > 0 ? true : false, aux4 > 0 ? true : false);
+                go = Instantiate(vg.objFixtures[ObjectsFixture.Panel1], Vector3.zero, Quaternion.identity) as GameObject;
+                FixturePanel panel = new FixturePanel(go, vg, aux1, aux2, aux3 > 0, aux4 > 0);
                 go.transform.position = new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100);
-                AddToList(objectMatrixList, id, aw);
+                AddToList(objectMatrixList, id, panel);
                 break;
             case 74:
-                go = Instantiate(vg.objFixtures[ObjectsFixture.PanelZ1], new Vector3((float)0, (float)0, (float)0), Quaternion.identity) as GameObject;
-                FixturePanelZ ax = new FixturePanelZ(go, vg, aux1, aux2, aux3 > 0 ? true : false, aux4 > 0 ? true : false, aux5);
+                go = Instantiate(vg.objFixtures[ObjectsFixture.PanelZ1], Vector3.zero, Quaternion.identity) as GameObject;
+                FixturePanelZ panelZ = new FixturePanelZ(go, vg, aux1, aux2, aux3 > 0, aux4 > 0, aux5);
                 go.transform.position = new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100);
-                AddToList(objectMatrixList, id, ax);
+                AddToList(objectMatrixList, id, panelZ);
                 break;
             case 72:
-                go = Instantiate(vg.objFixtures[ObjectsFixture.MovingPanel1], new Vector3((float)0, (float)0, (float)0), Quaternion.identity) as GameObject;
-                FixtureMovingPanel ay = new FixtureMovingPanel(go, vg, aux1, aux2, aux3 > 0 ? true : false, aux4 > 0 ? true : false);
+                go = Instantiate(vg.objFixtures[ObjectsFixture.MovingPanel1], Vector3.zero, Quaternion.identity) as GameObject;
+                FixtureMovingPanel movingPanel = new FixtureMovingPanel(go, vg, aux1, aux2, aux3 > 0, aux4 > 0);
                 go.transform.position = new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100);
-                AddToList(objectMatrixList, id, ay);
+                AddToList(objectMatrixList, id, movingPanel);
                 break;
             case 80:
                 go = Instantiate(vg.objFixtures[ObjectsFixture.LEDRound1], new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100), Quaternion.identity) as GameObject;
-                FixtureLEDRound az = new FixtureLEDRound(go, vg, distance, intensity);
-                AddToList(objectSimpleList, id, az);
+                AddToList(objectSimpleList, id, new FixtureLEDRound(go, vg, distance, intensity));
                 break;
             case 82:
                 go = Instantiate(vg.objFixtures[ObjectsFixture.Ribalta1], new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100), Quaternion.identity) as GameObject;
-                FixtureRibalta ba = new FixtureRibalta(go, vg, aux1, aux2, aux3 > 0 ? true : false, aux4 > 0 ? true : false, aux5, (byte)aux6, (byte)aux7);
+                FixtureRibalta ribalta = new FixtureRibalta(go, vg, aux1, aux2, aux3 > 0, aux4 > 0, aux5, (byte)aux6, (byte)aux7);
                 go.transform.Rotate(0, 180, 0);
-                AddToList(objectMatrixList, id, ba);
+                AddToList(objectMatrixList, id, ribalta);
                 break;
             case 84:
                 go = Instantiate(vg.objFixtures[ObjectsFixture.LEDRect1], new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100), Quaternion.identity) as GameObject;
-                FixtureLEDRect bb = new FixtureLEDRect(go, vg, distance, intensity);
-                AddToList(objectSimpleList, id, bb);
+                AddToList(objectSimpleList, id, new FixtureLEDRect(go, vg, distance, intensity));
                 break;
             case 67:
                 go = Instantiate(vg.objFixtures[ObjectsFixture.LEDRound2], new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100), Quaternion.identity) as GameObject;
-                FixtureLEDRoundExt bc = new FixtureLEDRoundExt(go, vg, distance, intensity);
-                AddToList(objectComplexList, id, bc);
+                AddToList(objectComplexList, id, new FixtureLEDRoundExt(go, vg, distance, intensity));
                 break;
             case 75:
                 go = Instantiate(vg.objFixtures[ObjectsFixture.LEDRect2], new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100), Quaternion.identity) as GameObject;
-                FixtureLEDRectExt bd = new FixtureLEDRectExt(go, vg, distance, intensity);
-                AddToList(objectComplexList, id, bd);
+                AddToList(objectComplexList, id, new FixtureLEDRectExt(go, vg, distance, intensity));
                 break;
             case 66:
                 go = Instantiate(vg.objFixtures[ObjectsFixture.Brut1], new Vector3((float)positionX / 100, (float)positionY / 100, (float)positionZ / 100), Quaternion.identity) as GameObject;
-                FixtureBrut be = new FixtureBrut(go, vg, distance, intensity, aux1, aux2);
-                AddToList(objectSimpleFadeOutList, id, be);
+                AddToList(objectSimpleFadeOutList, id, new FixtureBrut(go, vg, distance, intensity, aux1, aux2));
                 break;
             case 88:
                 if (aux1 > 0 && vg.objHD.Count >= aux1)

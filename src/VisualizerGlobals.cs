@@ -66,8 +66,7 @@ public class VisualizerGlobals
         // keeps later positions.
         for (int i = 1; i <= 128; i++)
         {
-            Texture a = (Texture)Resources.Load("Gobos/" + i, typeof(Texture));
-            cookies.Add(a);
+            cookies.Add((Texture)Resources.Load("Gobos/" + i, typeof(Texture)));
         }
 
         // Dictionary.Add throws on a duplicate key, so LoadObjects must run only once. Only
