@@ -121,11 +121,11 @@ public class CamerasController : MonoBehaviour
 
     private void HandleSave()
     {
-        IxdeviaSave saveController = SingletonBehaviour<SaveController>.Instance.LoadValues();
+        IxdeviaSave save = SingletonBehaviour<SaveController>.Instance.LoadValues();
 
-        if (saveController != null)
+        if (save != null)
         {
-            List<CameraModel> list = saveController.Cameras;
+            List<CameraModel> list = save.Cameras;
             // Assumes the saved list has no more entries than m_cameras.
             for (int index = 0; index < list.Count; index++)
             {

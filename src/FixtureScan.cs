@@ -16,7 +16,7 @@ public class FixtureScan : ObjectComplex
     private List<Transform> gobos = new List<Transform>();
     private float lastGoboRotate = 0;
 
-    private List<Light> light = new List<Light>();
+    private List<Light> lights = new List<Light>();
     private List<VolumetricLightBeamNew> vls = new List<VolumetricLightBeamNew>();
     private VolumetricLightBeam vlswash;
     private Light washLight;
@@ -40,18 +40,18 @@ public class FixtureScan : ObjectComplex
         washLight = prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Wash").GetComponent<Light>();
         vg.StandarizeSpot(washLight, distance, intensity);
         vlswash = washLight.GetComponentInChildren<VolumetricLightBeam>();
-        light.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma1/Spot").GetComponent<Light>());
-        light.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot1").GetComponent<Light>());
-        light.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot2").GetComponent<Light>());
-        light.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot3").GetComponent<Light>());
-        light.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot4").GetComponent<Light>());
+        lights.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma1/Spot").GetComponent<Light>());
+        lights.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot1").GetComponent<Light>());
+        lights.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot2").GetComponent<Light>());
+        lights.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot3").GetComponent<Light>());
+        lights.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot4").GetComponent<Light>());
         vls.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma1/Spot").GetComponent<Light>().GetComponentInChildren<VolumetricLightBeamNew>());
         vls.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot1").GetComponent<Light>().GetComponentInChildren<VolumetricLightBeamNew>());
         vls.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot2").GetComponent<Light>().GetComponentInChildren<VolumetricLightBeamNew>());
         vls.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot3").GetComponent<Light>().GetComponentInChildren<VolumetricLightBeamNew>());
         vls.Add(prefab.GetComponentInChildren<Transform>().Find("Mirror/DummyMirror/Prisma4/Spot4").GetComponent<Light>().GetComponentInChildren<VolumetricLightBeamNew>());
 
-        foreach (Light l in light)
+        foreach (Light l in lights)
         {
             vg.StandarizeSpot(l, distance, intensity);
         }
@@ -107,11 +107,11 @@ public class FixtureScan : ObjectComplex
     private void UpdateColors()
     {
         bool state = prismaFaceCount > 1;
-        light[0].enabled = !state;
-        light[1].enabled = state;
-        light[2].enabled = state;
-        light[3].enabled = state;
-        light[4].enabled = state;
+        lights[0].enabled = !state;
+        lights[1].enabled = state;
+        lights[2].enabled = state;
+        lights[3].enabled = state;
+        lights[4].enabled = state;
         vls[0].enabled = !state;
         vls[1].enabled = state;
         vls[2].enabled = state;
@@ -119,16 +119,16 @@ public class FixtureScan : ObjectComplex
         vls[4].enabled = state;
 
         Color beamColor = color;
-        int washori = 255 - wash;
-        beamColor.r = beamColor.r * ((float)washori / 255);
-        beamColor.g = beamColor.g * ((float)washori / 255);
-        beamColor.b = beamColor.b * ((float)washori / 255);
+        int beamLevel = 255 - wash;
+        beamColor.r = beamColor.r * ((float)beamLevel / 255);
+        beamColor.g = beamColor.g * ((float)beamLevel / 255);
+        beamColor.b = beamColor.b * ((float)beamLevel / 255);
         Color washColor = color;
         washColor.r = washColor.r * ((float)wash / 255);
         washColor.g = washColor.g * ((float)wash / 255);
         washColor.b = washColor.b * ((float)wash / 255);
 
-        foreach (Light l in light)
+        foreach (Light l in lights)
         {
             l.color = beamColor;
         }
@@ -175,7 +175,7 @@ public class FixtureScan : ObjectComplex
 
     public override void UpdateGoboId()
     {
-        foreach (Light l in light)
+        foreach (Light l in lights)
         {
             if (goboId < visGlobals.cookies.Count) l.cookie = visGlobals.cookies[goboId];
             else l.cookie = null;
@@ -190,7 +190,7 @@ public class FixtureScan : ObjectComplex
     public override void UpdateOpeningAngle()
     {
         washLight.spotAngle = openingAngle / 10f + 10;
-        foreach (Light l in light)
+        foreach (Light l in lights)
         {
             l.spotAngle = openingAngle / 10f;
         }

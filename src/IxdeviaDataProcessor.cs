@@ -6,9 +6,9 @@ public class IxdeviaDataProcessor
     int counter;
     public List<byte> array;
 
-    public void ResetTo(int c)
+    public void ResetTo(int position)
     {
-        counter = c;
+        counter = position;
     }
 
     public int ReadUnsignedInteger()

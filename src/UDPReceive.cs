@@ -43,18 +43,18 @@ public class UDPReceive : MonoBehaviour
             byte[] data = udp.Receive(ref remoteEP);
             if (data.Length > 0)
             {
-                List<byte> newArrayB = new List<byte>();
-                newArrayB.AddRange(data);
+                List<byte> datagram = new List<byte>();
+                datagram.AddRange(data);
                 // GameManager flips flipFlop under the same lock, so no datagram lands in the list it reads.
                 lock (this)
                 {
                     if (flipFlop)
                     {
-                        arrayFlip.Add(newArrayB);
+                        arrayFlip.Add(datagram);
                     }
                     else
                     {
-                        arrayFlop.Add(newArrayB);
+                        arrayFlop.Add(datagram);
                     }
                 }
             }
